@@ -796,7 +796,7 @@ public class FG_UIFunctions : MonoBehaviour
         {
             if(car_purchase_state[i] == 0)
             {
-                break;
+                continue;
             }
 
             check_point++;

@@ -119,7 +119,7 @@ public class MouseOrbitImproved : MonoBehaviour
 
             y = ClampAngle(y, yMinLimit, yMaxLimit);
             // Camera Direction System
-            Quaternion rotation = Quaternion.Euler(y, x, 0);
+            Quaternion rotation = Quaternion.Euler(inGame && FG_UIFunctions_Game.camera_state == 1 ? yMaxLimit : y, x, 0);
 
             // Objective Distance System
             Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);
