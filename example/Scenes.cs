@@ -134,7 +134,7 @@ public static class Scenes
 
         SphereCollider spot = Child(level, "Parking_Spot").AddComponent<SphereCollider>();
         spot.isTrigger = true;
-        spot.radius = 2;
+        spot.radius = 2.5f;
         spot.transform.position = new Vector3(0, 0, 10);
 
         SphereCollider obstacle = Child(level, "Obstacle").AddComponent<SphereCollider>();
