@@ -69,7 +69,7 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout;
-        public static int width = 1280, height = 720;
+        public static int width = 1280;
     }
 
     public static class SleepTimeout
@@ -156,7 +156,6 @@ namespace UnityEngine
         public Collision(Collider collider) { this.collider = collider; }
 
         public Collider collider { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 }
 
