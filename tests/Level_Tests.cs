@@ -9,8 +9,9 @@ public class Level_Tests : Game_Test
     [Fact]
     public void Level_start_places_the_car_and_shows_the_level()
     {
-        Run("Button_Right", "Button_Levels", "Start_Level 0");
+        Run("Button_Right", "Button_Car_Right", "Button_Levels", "Start_Level 0");
         Assert.Equal(Find("Player_Position").transform.position, Car.position);
+        Assert.Equal(new Color(0.15f, 0.85f, 0.5f), Find("body_0").GetComponent<MeshRenderer>().materials[0].color);
         Assert.Equal("Level 1", Text("Text_Current_Level"));
         Assert.Equal("1,000", Text("Text_Cash"));
         Assert.Equal("00:15", Text("Text_Time"));

@@ -531,9 +531,9 @@ public class FG_UIFunctions_Game : MonoBehaviour
     void Load_Color()
     {
         int selected_color = 0;
-        selected_color = PlayerPrefs.GetInt("selected_color_" + FG_UIFunctions.selected_car, 0);
+        selected_color = PlayerPrefs.GetInt("selected_color_" + selected_car, 0);
 
-        GameObject.Find("body_" + FG_UIFunctions.selected_car).GetComponent<MeshRenderer>().materials[color_material_position[selected_car]].SetColor("_Color", car_colors[selected_color]);
+        GameObject.Find("body_" + selected_car).GetComponent<MeshRenderer>().materials[color_material_position[selected_car]].SetColor("_Color", car_colors[selected_color]);
 
         if (selected_car == 5)
         {
