@@ -46,6 +46,7 @@ public static class Host
             case "escape": Input.keys_up.Add(KeyCode.Escape); break;
             case "wait": frames = (int)Math.Round(Number(words[1]) / Host_Loop.frame_time); break;
             case "show": Show(); break;
+            case "add": Add(words[1]); break;
             default: Click(words[0], words.Length > 1 ? words[1] : null); break;
         }
 
@@ -89,6 +90,20 @@ public static class Host
         Console.WriteLine("no button " + name + " in scene " + Host_Loop.scene_index);
     }
 
+    // The editor's part: the game's script NAME on a new object NAME of the loaded scene
+    static void Add(string name)
+    {
+        Type type = typeof(FG_UIFunctions).Assembly.GetType(name);
+
+        if (type == null || !type.IsSubclassOf(typeof(MonoBehaviour)))
+        {
+            Console.WriteLine("no script " + name + " in the game");
+            return;
+        }
+
+        typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(new GameObject(name), null);
+    }
+
     static void Show()
     {
         Console.WriteLine("scene " + Host_Loop.scene_index);
@@ -97,11 +112,19 @@ public static class Host
         {
             List<string> values = new List<string>();
             if (obj.GetComponent<Text>() is Text text) values.Add("\"" + text.text + "\"");
+            if (obj.GetComponent<Image>() is Image image) values.Add(image.color.ToString());
             if (obj.GetComponent<Slider>() is Slider slider) values.Add(slider.value.ToString("0.###", CultureInfo.InvariantCulture));
             if (obj.GetComponent<Animator>() is Animator animator && animator.last_trigger != null) values.Add(animator.last_trigger);
             if (obj.GetComponent<MeshRenderer>() is MeshRenderer renderer) values.AddRange(renderer.materials.Select(m => m.color + (m.mainTexture ? " " + m.mainTexture.name : "")));
-            if (values.Count > 0) Console.WriteLine("  " + obj.name + ": " + string.Join(", ", values));
+            string at = Numbers(obj.transform.position), turned = Numbers(obj.transform.eulerAngles);
+            if (at != "(0, 0, 0)" || turned != "(0, 0, 0)") values.Add("at " + at + " turned " + turned);
+            Console.WriteLine("  " + obj.name + (values.Count > 0 ? ": " + string.Join(", ", values) : ""));
         }
+    }
+
+    static string Numbers(Vector3 v)
+    {
+        return "(" + string.Join(", ", new[] { v.x, v.y, v.z }.Select(f => f.ToString("0.##", CultureInfo.InvariantCulture))) + ")";
     }
 
     static Touch Finger(float[] numbers)

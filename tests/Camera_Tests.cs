@@ -43,8 +43,7 @@ public class StartApp_Back_Tests : Game_Test
     {
         Run("Start_Level 0");
         int before = output.ToString().Length;
-        new GameObject("StartApp").AddComponent<StartAppBackPlugin>();
-        Run("wait 0.1");
+        Run("add StartAppBackPlugin");
         Assert.Contains("StartApp: ad loaded", output.ToString().Substring(before));
         Assert.False(Host_Loop.quit);
 
