@@ -1267,9 +1267,18 @@ public class FG_UIFunctions : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            Advertisement.Show("rewardedVideo");
-            PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 1000);
-            Load_Cash();
+            ShowOptions options = new ShowOptions();
+
+            options.resultCallback = (ShowResult result) =>
+            {
+                if (result == ShowResult.Finished)
+                {
+                    PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 1000);
+                    Load_Cash();
+                }
+            };
+
+            Advertisement.Show("rewardedVideo", options);
         }
     }
 

@@ -702,8 +702,17 @@ public class FG_UIFunctions_Game : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            Advertisement.Show("rewardedVideo");
-            PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 1000);
+            ShowOptions options = new ShowOptions();
+
+            options.resultCallback = (ShowResult result) =>
+            {
+                if (result == ShowResult.Finished)
+                {
+                    PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 1000);
+                }
+            };
+
+            Advertisement.Show("rewardedVideo", options);
         }
     }
 
