@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string game_id) { initialized = true; }
         public static bool IsReady() { return initialized; }
         public static bool IsReady(string placement) { return initialized; }
-        public static void Show(string placement) { Show(placement, new ShowOptions()); }
 
         public static void Show(string placement, ShowOptions options)
         {
