@@ -1189,8 +1189,7 @@ public class FG_UIFunctions : MonoBehaviour
 
     public void Go_Free_Game(string package_name)
     {
-        string url = package_name;
-        Application.OpenURL(url);
+        Application.OpenURL(package_name);
     }
 
     public void Open_And_Close_Panel_Free_Games()
@@ -1292,20 +1291,17 @@ public class FG_UIFunctions : MonoBehaviour
         PlayerPrefs.SetInt("5_star", 1);
         Load_Cash();
 
-        string url = app_url;
-        Application.OpenURL(url);
+        Application.OpenURL(app_url);
     }
 
     public void Button_Rate()
     {
-        string url = app_url;
-        Application.OpenURL(url);
+        Application.OpenURL(app_url);
     }
 
     public void Button_Ad()
     {
-        string url = app_url;
-        Application.OpenURL(url);
+        Application.OpenURL(app_url);
     }
 
     public void Button_Like_Fb()
@@ -1318,14 +1314,12 @@ public class FG_UIFunctions : MonoBehaviour
         PlayerPrefs.SetInt("like_fb", 1);
         Load_Cash();
 
-        string url = fb_url;
-        Application.OpenURL(url);
+        Application.OpenURL(fb_url);
     }
 
     public void Button_Go_Facebook()
     {
-        string url = fb_url;
-        Application.OpenURL(url);
+        Application.OpenURL(fb_url);
     }
 
     public void Button_Go_Market()
@@ -1338,14 +1332,12 @@ public class FG_UIFunctions : MonoBehaviour
         PlayerPrefs.SetInt("visit_fg", 1);
         Load_Cash();
 
-        string url = dev_url;
-        Application.OpenURL(url);
+        Application.OpenURL(dev_url);
     }
 
     public void Button_Go_Current_App()
     {
-        string url = app_url;
-        Application.OpenURL(url);
+        Application.OpenURL(app_url);
     }
 
     #endregion

@@ -80,7 +80,7 @@ public class FG_UIFunctions_Game : MonoBehaviour
             FG_UIFunctions.current_level = test_id;
         }
         
-        GameObject level = Instantiate(Resources.Load("Parking_Levels/Level_"+FG_UIFunctions.current_level)) as GameObject;
+        Instantiate(Resources.Load("Parking_Levels/Level_"+FG_UIFunctions.current_level));
 
         Load_Car();
 
@@ -530,8 +530,7 @@ public class FG_UIFunctions_Game : MonoBehaviour
 
     void Load_Color()
     {
-        int selected_color = 0;
-        selected_color = PlayerPrefs.GetInt("selected_color_" + selected_car, 0);
+        int selected_color = PlayerPrefs.GetInt("selected_color_" + selected_car, 0);
 
         GameObject.Find("body_" + selected_car).GetComponent<MeshRenderer>().materials[color_material_position[selected_car]].SetColor("_Color", car_colors[selected_color]);
 
@@ -731,8 +730,7 @@ public class FG_UIFunctions_Game : MonoBehaviour
 
         PlayerPrefs.SetInt("5_star", 1);
 
-        string url = app_url;
-        Application.OpenURL(url);
+        Application.OpenURL(app_url);
     }
 
     public void Next_Level()
