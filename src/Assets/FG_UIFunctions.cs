@@ -382,7 +382,7 @@ public class FG_UIFunctions : MonoBehaviour
             }
         }
 
-        GameObject.Find("Slider_Progress").GetComponent<Slider>().value = (float)check_point / (float)count_levels;
+        GameObject.Find("Slider_Progress").GetComponent<Slider>().value = (float)check_point / count_levels;
         GameObject.Find("Text_Current_Level").GetComponent<Text>().text = "Level " + check_point + "/" + count_levels;
     }
 
@@ -449,7 +449,7 @@ public class FG_UIFunctions : MonoBehaviour
             }
 
             //Cash
-            GameObject.Find("Cash_" + i).GetComponent<Text>().text = level_cash[i] + (string.Empty);
+            GameObject.Find("Cash_" + i).GetComponent<Text>().text = level_cash[i].ToString();
         }
 
 

@@ -209,7 +209,7 @@ public class FG_UIFunctions_Game : MonoBehaviour
 
                 int get_progress_level = PlayerPrefs.GetInt("Progress_Level", 0);
 
-                GameObject.Find("Slider_Progress").GetComponent<Slider>().value = (float)get_progress_level / (float)count_levels;
+                GameObject.Find("Slider_Progress").GetComponent<Slider>().value = (float)get_progress_level / count_levels;
                 GameObject.Find("Text_Progress_Rate").GetComponent<Text>().text = "%" + ((get_progress_level * 100) / count_levels);
                 
                 // ............................................................................
