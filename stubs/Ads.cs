@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Finished }
 }
 
 namespace StartApp
